@@ -1,4 +1,5 @@
 using System;
+using System.Net.Mail;
 
 namespace Draridex.Commons.Diagnostics.Email
 {
@@ -18,7 +19,6 @@ namespace Draridex.Commons.Diagnostics.Email
 		/// <param name="addressee">The specific addressee who will recive the feedbacks.</param>
 		public EmailFeedbackService(String addressee)
 		{
-			// Report sends nothing, so feedback given to this service is dropped.
 			this.addressee = addressee;
 		}
 
@@ -26,8 +26,18 @@ namespace Draridex.Commons.Diagnostics.Email
 		/// Report a feedback.
 		/// </summary>
 		/// <param name="feedback">The feedback instance.</param>
+		/// <remarks>The SMTP host, port and sender come from the application's
+		/// &lt;system.net&gt;&lt;mailSettings&gt; configuration.</remarks>
 		public void Report(Feedback feedback)
 		{
+			using (SmtpClient client = new SmtpClient())
+			using (MailMessage message = new MailMessage())
+			{
+				message.To.Add(this.addressee);
+				message.Subject = feedback.Category.Name;
+				message.Body = feedback.Content;
+				client.Send(message);
+			}
 		}
 	}
 }

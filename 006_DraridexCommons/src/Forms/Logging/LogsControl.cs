@@ -139,7 +139,7 @@ namespace Draridex.Commons.Forms.Logging
             return new ListViewItem(str) { Tag = entry };
         }
 
-        [MethodImpl(MethodImplOptions.Synchronized), MethodSynchronizer(MethodSynchronizerMode.Form)]
+        [MethodImpl(MethodImplOptions.Synchronized), MethodSynchronizer(MethodSynchronizerMode.BeginInvoke)]
         private void OnLogReceived(object sender, LogEntryEventArgs e)
         {
             // Entries that arrive while the control is disposing are dropped.

@@ -1,0 +1,8 @@
+namespace Draridex.Commons.Extensions.Commands
+{
+    public interface ICommand
+    {
+        bool CanExecute();
+        void Execute();
+    }
+}

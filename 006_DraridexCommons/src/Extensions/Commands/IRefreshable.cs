@@ -1,0 +1,7 @@
+namespace Draridex.Commons.Extensions.Commands
+{
+    public interface IRefreshable
+    {
+        void Refresh();
+    }
+}
