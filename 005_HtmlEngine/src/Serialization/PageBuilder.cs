@@ -7,14 +7,14 @@ namespace Html.Engine.Serialization
 	using Domain.Styling;
 
 	/// <summary>
-	/// Only inline style parsing works here; adding children and building throw.
+	/// Parses inline styles and places children; building a page throws.
 	/// </summary>
 	internal sealed class PageBuilder
 		: IPageBuilder
 	{
 		public void AddChild(Element parent, Element child)
 		{
-			throw new NotSupportedException();
+			parent.AddChild(child);
 		}
 
 		public Page Build()
