@@ -69,7 +69,11 @@ namespace Draridex.Commons.Aspects.WinForms.Asynchronousity
                         working = true;
                         target.OnStart(behaviour.message);
                         ThreadPool.QueueUserWorkItem(GetVirtualCallback(invoker, target, synchronizer, x => eventArgs.ReturnValue = x, x => exception = x));
-                        synchronizer.WaitOne();
+                        // The worker's nested entry needs this instance's lock, so it is released
+                        // while waiting.
+                        Monitor.Exit(this);
+                        try { synchronizer.WaitOne(); }
+                        finally { Monitor.Enter(this); }
                         if (exception != null)
                         { throw exception; }
                     }
