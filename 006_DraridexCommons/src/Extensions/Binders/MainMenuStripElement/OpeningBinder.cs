@@ -43,6 +43,13 @@ namespace Draridex.Commons.Extensions.Binders.MainMenuStripElement
 
         public void AddBuilder(ToolStripMenuItem item, ICommandBuilder<MenuStrip, ToolStripItem> builder)
         {
+            // As with commands, the owner's opening is what builds the submenu.
+            var owner = (ToolStripMenuItem)item.OwnerItem;
+            if (owner != null)
+            {
+                RegisterOwner(owner);
+            }
+
             builders.Add(item, builder);
         }
         #endregion
