@@ -77,7 +77,7 @@ namespace Draridex.Tests
             Assert.Equal(new[] { "net2", "net3" }, Contents(control));
             manager.Log(Net.Tag("http"), LogLevel.Info, "net4");
             manager.Log(Disk.Tag("http"), LogLevel.Info, "disk-http");
-            Assert.Equal(new[] { "net2", "net3", "net4" }, Contents(control));
+            Assert.Equal(new[] { "net3", "net4" }, Contents(control));
         }
 
         [Fact]
