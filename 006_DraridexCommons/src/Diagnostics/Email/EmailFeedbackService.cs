@@ -1,4 +1,6 @@
 using System;
+using System.Configuration;
+using System.Net.Configuration;
 using System.Net.Mail;
 
 namespace Draridex.Commons.Diagnostics.Email
@@ -30,9 +32,15 @@ namespace Draridex.Commons.Diagnostics.Email
 		/// &lt;system.net&gt;&lt;mailSettings&gt; configuration.</remarks>
 		public void Report(Feedback feedback)
 		{
-			using (SmtpClient client = new SmtpClient())
+			// The section is read from the application's configuration file itself: under Mono, once
+			// a web service call has run, ConfigurationManager.GetSection no longer reads that file.
+			ExeConfigurationFileMap file = new ExeConfigurationFileMap { ExeConfigFilename = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile };
+			SmtpSection smtp = (SmtpSection)ConfigurationManager.OpenMappedExeConfiguration(file, ConfigurationUserLevel.None).GetSection("system.net/mailSettings/smtp");
+
+			using (SmtpClient client = new SmtpClient(smtp.Network.Host, smtp.Network.Port))
 			using (MailMessage message = new MailMessage())
 			{
+				message.From = new MailAddress(smtp.From);
 				message.To.Add(this.addressee);
 				message.Subject = feedback.Category.Name;
 				message.Body = feedback.Content;
