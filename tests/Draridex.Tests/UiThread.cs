@@ -42,14 +42,6 @@ namespace Draridex.Tests
             }
         }
 
-        /// <summary>
-        /// Runs an action on the form's thread and waits for it.
-        /// </summary>
-        public static void On(Form form, Action action)
-        {
-            form.Invoke(action);
-        }
-
         private static void Assert(bool condition, string message)
         {
             if (!condition) throw new TimeoutException(message);

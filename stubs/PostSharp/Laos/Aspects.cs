@@ -11,8 +11,6 @@ namespace PostSharp.Laos
     public enum FlowBehavior
     {
         Default,
-        Continue,
-        RethrowException,
         Return
     }
 
@@ -20,7 +18,7 @@ namespace PostSharp.Laos
     {
         private object[] arguments;
 
-        public MethodExecutionEventArgs(MethodBase method, object instance, object[] arguments)
+        internal MethodExecutionEventArgs(MethodBase method, object instance, object[] arguments)
         {
             Method = method;
             Instance = instance;
@@ -30,7 +28,7 @@ namespace PostSharp.Laos
         public MethodBase Method { get; private set; }
         public object Instance { get; private set; }
         public object ReturnValue { get; set; }
-        public Exception Exception { get; set; }
+        public Exception Exception { get; internal set; }
         public FlowBehavior FlowBehavior { get; set; }
 
         public object[] GetReadOnlyArgumentArray()
