@@ -92,15 +92,18 @@ namespace Html.Engine.Serialization
 				if (factory.CanCreate(name))
 				{
 					var element = factory.Create(name, new DeserializationContext(name, builder, attributes, literals));
-					var parent = owner ?? root;
-					if (parent == null)
+					if (owner != null)
 					{
-						root = element;
+						var place = factory.GetCurrentElement(owner, new DeserializationContext(name, builder, attributes, literals, path));
+						builder.AddChild(place ?? owner, element);
+					}
+					else if (root != null)
+					{
+						builder.AddChild(root, element);
 					}
 					else
 					{
-						var place = owner == null ? parent : factory.GetCurrentElement(owner, new DeserializationContext(name, builder, attributes, literals, path));
-						builder.AddChild(place ?? parent, element);
+						root = element;
 					}
 					this.Walk(child, element, new String[0], factory, builder, ref root);
 				}
