@@ -81,7 +81,8 @@ namespace Draridex.Tests
         public void SectionMapperLoadsAndSavesFieldsThroughItsEmbeddedMapping()
         {
             var data = XElement.Parse(
-                "<Section><Server port='8080'><Host>books.example</Host></Server>" +
+                "<Section><Server port='8080'><Host>books.example</Host>" +
+                "<Id>6f9619ff-8b86-d011-b42d-00cf4fc964ff</Id></Server>" +
                 "<Mirrors><Mirror>a</Mirror><Mirror>b</Mirror></Mirrors>" +
                 "<Account user='reader'><Level>3</Level></Account></Section>");
             var section = new MappedSection();
@@ -90,6 +91,7 @@ namespace Draridex.Tests
 
             Assert.Equal(8080, section.Port);
             Assert.Equal("books.example", section.Host);
+            Assert.Equal(new Guid("6f9619ff-8b86-d011-b42d-00cf4fc964ff"), section.Id);
             Assert.Equal(new List<string> { "a", "b" }, section.Mirrors);
             Assert.Equal("reader", section.Account.User);
             Assert.Equal(3, section.Account.Level);
@@ -100,6 +102,7 @@ namespace Draridex.Tests
             again.Load(saved);
             Assert.Equal("8080", saved.Element("Server").Attribute("port").Value);
             Assert.Equal(new List<string> { "a", "b" }, again.Mirrors);
+            Assert.Equal(section.Id, again.Id);
             Assert.Equal("reader", again.Account.User);
             Assert.Equal(3, again.Account.Level);
         }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
 using Draridex.Commons.Configuration;
@@ -12,11 +13,13 @@ namespace Draridex.Tests.Mapping
     {
         private string host;
         private int port;
+        private Guid id;
         private List<string> mirrors;
         private Account account;
 
         public string Host { get { return host; } }
         public int Port { get { return port; } }
+        public Guid Id { get { return id; } }
         public List<string> Mirrors { get { return mirrors; } }
         public Account Account { get { return account; } }
 

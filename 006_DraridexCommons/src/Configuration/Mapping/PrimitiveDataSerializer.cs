@@ -148,8 +148,8 @@ namespace Draridex.Commons.Configuration.Mapping
 		/// <returns>The string which the source instance converted to.</returns>
 		private string ConvertFrom(object value)
 		{
-			// A null value converts to a null string here.
-			return (string)Convert.ChangeType(value, typeof(string));
+			// A null value converts to a null string here; a Guid is written as its text, as ConvertTo reads it.
+			return value is Guid ? value.ToString() : (string)Convert.ChangeType(value, typeof(string));
 		}
 	}
 }
