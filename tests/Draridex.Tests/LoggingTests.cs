@@ -129,6 +129,7 @@ namespace Draridex.Tests
             {
                 var menu = Rows(control).ContextMenuStrip;
                 Open(menu);
+                var top = menu.Items.Cast<ToolStripItem>().Select(x => x.Text).ToArray();
 
                 var copy = Item(menu.Items, "Copy");
                 Assert.Equal(new[] { "All", "Network", "Disk" }, copy.DropDownItems.OfType<ToolStripMenuItem>().Select(x => x.Text));
@@ -149,6 +150,9 @@ namespace Draridex.Tests
                 Assert.False(saveAttachment.Enabled);
                 Rows(control).Items[0].Selected = true;
                 Open(menu);
+                Assert.Equal(top, menu.Items.Cast<ToolStripItem>().Select(x => x.Text));
+                Item(Item(menu.Items, "Copy").DropDownItems, "Network").PerformClick();
+                Assert.EndsWith("net entry", Clipboard.GetText());
                 Assert.True(saveAttachment.Enabled);
                 Assert.Equal(new[] { "dump", "gone" }, saveAttachment.DropDownItems.Cast<ToolStripItem>().Select(x => x.Text));
                 Assert.False(Item(saveAttachment.DropDownItems, "gone").Enabled);

@@ -34,10 +34,7 @@ namespace Draridex.Commons.Forms.Logging.Commands
         protected override IEnumerable<ToolStripItem> OnBuild(ContextMenuStrip owner)
         {
             {
-                var menu = new ToolStripMenuItem("All")
-                {
-                    Owner = owner
-                };
+                var menu = new ToolStripMenuItem("All");
 
                 // An empty sources array means no source filter, so "All" copies every entry.
                 owner.Bind(menu, (new CopyCommand(this.owner, service, new LogSource[0], tags)));
@@ -48,15 +45,11 @@ namespace Draridex.Commons.Forms.Logging.Commands
             // The separator and per-source items appear only when there are sources to list.
             if (sources.Length > 0)
             {
-                yield return new ToolStripSeparator()
-                {
-                    Owner = owner
-                };
+                yield return new ToolStripSeparator();
 
                 foreach (var source in sources)
                 {
                     var menu = new ToolStripMenuItem(source.Name);
-                    menu.Owner = owner;
 
                     // Each item restricts copying to that one source.
                     owner.Bind(menu, (new CopyCommand(this.owner, service, new[] { source }, tags)));

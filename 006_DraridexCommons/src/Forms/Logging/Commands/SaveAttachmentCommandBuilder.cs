@@ -37,10 +37,7 @@ namespace Draridex.Commons.Forms.Logging.Commands
                 // all.
                 foreach (var attachment in log.GetAttachments())
                 {
-                    var menu = new ToolStripMenuItem(attachment.Name)
-                    {
-                        Owner = owner
-                    };
+                    var menu = new ToolStripMenuItem(attachment.Name);
 
                     // this.owner is the form for the save dialog, while owner here is the context
                     // menu that hosts the item.

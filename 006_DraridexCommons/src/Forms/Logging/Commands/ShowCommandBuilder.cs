@@ -45,7 +45,6 @@ namespace Draridex.Commons.Forms.Logging.Commands
             foreach (LogSource source in this.sources)
             {
                 ToolStripMenuItem item = new ToolStripMenuItem(source.Name);
-                item.Owner = owner;
                 item.CheckOnClick = true;
                 // The check mark is read from the set when the item is built. CheckOnClick then
                 // flips it on click, while Switch updates the set.
