@@ -205,15 +205,17 @@ namespace Draridex.Tests
         public void NotifyIconShowsMessagesAndBringsTheApplicationBack()
         {
             using (var form = new Form { Text = "App" })
-            using (var icon = new NotifyIcon())
+            using (var icon = new NotifyIcon { Icon = System.Drawing.SystemIcons.Application })
             {
                 icon.Bind(form);
                 Assert.Equal("App", icon.Text);
+                form.Show();
 
                 var clicked = 0;
-                icon.ShowMessage("done", TimeSpan.FromSeconds(1), () => clicked++);
+                icon.ShowMessage("done", TimeSpan.FromSeconds(5), () => clicked++);
                 Assert.True(icon.Visible);
-                Raise(icon, typeof(NotifyIcon), "OnBalloonTipClicked", EventArgs.Empty);
+                var balloon = Application.OpenForms.Cast<Form>().Single(x => x.GetType().Name == "BalloonWindow");
+                Raise(balloon, typeof(Control), "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
                 Raise(icon, typeof(NotifyIcon), "OnBalloonTipClicked", EventArgs.Empty);
                 Assert.Equal(1, clicked);
                 Assert.False(icon.Visible);

@@ -86,16 +86,17 @@ namespace Draridex.Commons.Extensions.Binders.NotifyIconElement
 
         private void OnBalloonClicked(object sender, EventArgs e)
         {
-            // The icon stays while the window is minimised so the user can still restore it.
-            if(form.WindowState != FormWindowState.Minimized)
-            {
-                icon.Visible = false;
-            }
+            // Run before the icon is hidden: hiding it may close the balloon, which drops the action.
             if(action != null)
             {
                 action();
                 // Cleared after running so one balloon fires its action at most once.
                 action = null;
+            }
+            // The icon stays while the window is minimised so the user can still restore it.
+            if(form.WindowState != FormWindowState.Minimized)
+            {
+                icon.Visible = false;
             }
         }
 
