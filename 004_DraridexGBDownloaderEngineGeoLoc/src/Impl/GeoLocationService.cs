@@ -67,7 +67,7 @@ namespace Draridex.GBDownloader.Engine.GeoLocation.Impl
                 })
                 .Select((culture) =>
                 {
-                    return new System.Globalization.RegionInfo(culture.LCID);
+                    return new System.Globalization.RegionInfo(culture.Name);
                 })
                 .Distinct()
                 .Select((info) =>

@@ -157,7 +157,7 @@ namespace Draridex.GBDownloader.Engine.GeoLocation.Locators
                 })
                 .Select((culture) =>
                 {
-                    return new System.Globalization.RegionInfo(culture.LCID);
+                    return new System.Globalization.RegionInfo(culture.Name);
                 })
                 .Distinct()
                 .Where((info) =>
