@@ -112,9 +112,32 @@ namespace Draridex.Tests
         }
 
         [Fact]
-        public void UnsupportedInputTypeFails()
+        public void LooseMarkupStillParses()
         {
-            Assert.Throws<NotSupportedException>(() => Parse("<html><body><input type=\"email\" name=\"e\"></body></html>"));
+            var page = Parse("<html><body><p id=\"p\">a <> b</p><input type=\"email\" name=\"e\">" +
+                "<table id=\"t\" width=\"auto\"><tr><td>c</td></tr></table></body></html>");
+
+            Assert.Equal("e", page.GetDescendants().OfType<PlainTextBox>().Single().Name);
+            Assert.Equal(0, ((Table)page.GetElementById("t")).Width.Value);
+            Assert.Contains("<>", string.Join(" ", page.GetElementById("p").GetChildren().OfType<Literal>().Select(x => x.Content)));
+        }
+
+        [Fact]
+        public void TitleChangingCanCancelTheChangeAndTitleChangedFollowsIt()
+        {
+            var page = Parse(Catalogue);
+            bool cancel = true;
+            int changed = 0;
+            page.TitleChanging += (sender, e) => e.Cancel = cancel;
+            page.TitleChanged += (sender, e) => changed++;
+
+            page.Title = "Other";
+            Assert.Equal("Catalogue", page.Title);
+            Assert.Equal(0, changed);
+            cancel = false;
+            page.Title = "Other";
+            Assert.Equal("Other", page.Title);
+            Assert.Equal(1, changed);
         }
 
         private sealed class Sheet : Stylesheet
@@ -143,6 +166,11 @@ namespace Draridex.Tests
             Assert.Equal("style.css", requested.Location);
             Assert.Equal("#ffffff", page.GetElementById("grid").GetStyle(Element.BackgroundColor).Value);
             Assert.Equal("green", page.GetElementById("cover").GetStyle(Element.Color).Value);
+
+            var unanswered = Parse(Catalogue);
+            Assert.Null(unanswered.GetElementById("cover").GetStyle(Element.Color));
+            unanswered.ExternalStylesheetRequest += (sender, e) => e.SetResult(new Sheet());
+            Assert.Equal("green", unanswered.GetElementById("cover").GetStyle(Element.Color).Value);
         }
 
         private sealed class Put : IResourceable

@@ -60,13 +60,12 @@ namespace Html.Engine.Browsing
         public void NavigateTo(String location)
         {
             var deserializer = new PageDeserializer();
-            // Location and page are set only after the loader returns a stream, and if
-            // deserialization throws, the page keeps its old value while the location is already
-            // the new one.
+            // Location and page are set only once the new page is read, so a failure keeps both.
             using (var stream = resourceLoader.Get(location, cookie).OpenStream())
             {
+                var page = AttachEventsToPage(deserializer.Deserialize<Page>(stream));
                 this.location = location;
-                this.page = AttachEventsToPage(deserializer.Deserialize<Page>(stream));
+                this.page = page;
             }
         }
 

@@ -77,12 +77,18 @@ namespace Html.Engine.Domain
         /// </summary>
         public string Title
         {
-            // The TitleChanging and TitleChanged events are never raised here, so handlers
-            // attached to them get no call when the title is set.
+            // TitleChanging may cancel the change; TitleChanged follows a change that was made.
             get { return title; }
             set
             {
+                var args = new CancelEventArgs();
+                if (titleChanging != null)
+                    titleChanging(this, args);
+                if (args.Cancel)
+                    return;
                 title = value;
+                if (titleChanged != null)
+                    titleChanged(this, EventArgs.Empty);
             }
         }
         /// <summary>

@@ -153,8 +153,9 @@ namespace Html.Engine.Serialization
             start = this.ParseAttributes(data, start, end, out attributes);
             XElement[] containersOrLiterals = new XElement[0];
 
-            // HasContent means the tag ends with a bare '>' rather than "/>".
-            if (this.HasContent(data, start, end))
+            // HasContent means the tag ends with a bare '>' rather than "/>". A '<' without a name
+            // is kept as a literal below.
+            if (!String.IsNullOrEmpty(innerName) && this.HasContent(data, start, end))
             {
                 start = this.SkipWhiteSpaces(data, start, end);
                 start = this.Skip(data, start, end, ">");
@@ -617,12 +618,11 @@ namespace Html.Engine.Serialization
 
         /// <summary>
         /// Tests whether pattern starts at position, ignoring any whitespace between its
-        /// characters, so "/ &gt;" matches "/&gt;". Since the loop stops before end, the final
-        /// character is never checked.
+        /// characters, so "/ &gt;" matches "/&gt;". The final character, at end, is checked too.
         /// </summary>
         private Boolean EndsWith(String data, int position, int end, String pattern)
         {
-            while (position < end)
+            while (position <= end)
             {
                 if (pattern.Length == 0)
                 {

@@ -41,7 +41,8 @@ namespace Html.Engine.Domain.Core
 
         /// <summary>
         /// Reads leading digits as the value and the rest as the unit, e.g. " 50 % " gives 50
-        /// Percent, "12" gives 12 Pixel, "3em" gives 3 Unknown.
+        /// Percent, "12" gives 12 Pixel, "3em" gives 3 Unknown; without digits, as in "auto", the
+        /// value is 0.
         /// </summary>
         public static Length Parse(string data)
         {
@@ -59,15 +60,16 @@ namespace Html.Engine.Domain.Core
 
             var value = new string(numbers);
             var unit = data.Substring(value.Length).Trim().ToLower();
+            var number = value.Length == 0 ? 0 : int.Parse(value);
 
             // A bare number counts as pixels.
             if (unit.Length == 0)
-                return new Length(int.Parse(value), UnitMeasure.Pixel);
+                return new Length(number, UnitMeasure.Pixel);
 
             if (!UnitMap.ContainsKey(unit))
-                return new Length(int.Parse(value), UnitMeasure.Unknown);
+                return new Length(number, UnitMeasure.Unknown);
 
-            return new Length(int.Parse(value), UnitMap[unit]);
+            return new Length(number, UnitMap[unit]);
         }
 
         public override string ToString()

@@ -27,7 +27,8 @@ namespace Html.Engine.Domain.Styling
         {
             EnsureLoaded();
 
-            return innerStylesheet.GetRules();
+            // Until a sheet is retrieved it has no rules.
+            return innerStylesheet == null ? new Rule[0] : innerStylesheet.GetRules();
         }
 
         /// <summary>

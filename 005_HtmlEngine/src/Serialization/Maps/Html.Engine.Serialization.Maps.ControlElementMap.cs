@@ -63,9 +63,8 @@ namespace Html.Engine.Serialization.Maps
                     return this.ProcessCoreControlAttributes(this.OnCreateRadioButton(context), context);
             }
 
-            // Unknown input types, such as "email" or "date", throw rather than being skipped.
-            // Callers must expect this for modern markup.
-            throw new NotSupportedException();
+            // Unknown input types, such as "email" or "date", are read as plain text boxes.
+            return this.ProcessCoreControlAttributes(this.OnCreatePlainTextBox(context), context);
         }
 
         /// <summary>
