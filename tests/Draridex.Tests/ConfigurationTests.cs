@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using System.Xml.Linq;
 using Draridex.GBDownloader.Engine.Configuring;
 using Draridex.Tests.Mapping;
@@ -80,12 +82,28 @@ namespace Draridex.Tests
         [Fact]
         public void SectionMapperLoadsAndSavesFieldsThroughItsEmbeddedMapping()
         {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("cs-CZ");
+            try
+            {
+                MapSection();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        private static void MapSection()
+        {
             var data = XElement.Parse(
-                "<Section><Server port='8080'><Host>books.example</Host>" +
+                "<Section><Server port='8080' ratio='1.5'><Host>books.example</Host>" +
                 "<Id>6f9619ff-8b86-d011-b42d-00cf4fc964ff</Id></Server>" +
                 "<Mirrors><Mirror>a</Mirror><Mirror>b</Mirror></Mirrors>" +
+                "<Groups><Group><Item>x</Item><Item>y</Item></Group><Group><Item>z</Item></Group></Groups>" +
                 "<Account user='reader'><Level>3</Level></Account></Section>");
             var section = new MappedSection();
+            var groups = new List<List<string>> { new List<string> { "x", "y" }, new List<string> { "z" } };
 
             section.Load(data);
 
@@ -93,6 +111,8 @@ namespace Draridex.Tests
             Assert.Equal("books.example", section.Host);
             Assert.Equal(new Guid("6f9619ff-8b86-d011-b42d-00cf4fc964ff"), section.Id);
             Assert.Equal(new List<string> { "a", "b" }, section.Mirrors);
+            Assert.Equal(groups, section.Groups);
+            Assert.Equal(1.5, section.Ratio);
             Assert.Equal("reader", section.Account.User);
             Assert.Equal(3, section.Account.Level);
 
@@ -103,6 +123,8 @@ namespace Draridex.Tests
             Assert.Equal("8080", saved.Element("Server").Attribute("port").Value);
             Assert.Equal(new List<string> { "a", "b" }, again.Mirrors);
             Assert.Equal(section.Id, again.Id);
+            Assert.Equal(groups, again.Groups);
+            Assert.Equal(1.5, again.Ratio);
             Assert.Equal("reader", again.Account.User);
             Assert.Equal(3, again.Account.Level);
         }
@@ -117,6 +139,13 @@ namespace Draridex.Tests
             Assert.Null(section.Host);
             Assert.Empty(section.Mirrors);
             Assert.Null(section.Account);
+
+            var saved = new XElement("Section");
+            section.Save(saved);
+            var again = new MappedSection();
+            again.Load(saved);
+            Assert.True(string.IsNullOrEmpty(again.Host));
+            Assert.Null(again.Account);
         }
     }
 }

@@ -113,6 +113,25 @@ namespace Draridex.Tests
         }
 
         [Fact]
+        public void ControlGivenItsServiceAfterLoadingGetsItsMenu()
+        {
+            var manager = new LoggingManager();
+            manager.Log(Net, LogLevel.Info, "late entry");
+            var control = new LogsControl();
+            using (var form = Host(control))
+            {
+                control.SetService(manager, new[] { Net, Disk }, new string[0]);
+                var menu = Rows(control).ContextMenuStrip;
+                Open(menu);
+
+                var copy = Item(menu.Items, "Copy");
+                Assert.Equal(new[] { "All", "Network", "Disk" }, copy.DropDownItems.OfType<ToolStripMenuItem>().Select(x => x.Text));
+                Item(copy.DropDownItems, "All").PerformClick();
+                Assert.EndsWith("late entry", Clipboard.GetText());
+            }
+        }
+
+        [Fact]
         public void ContextMenuCopiesShowsScrollsAndSaves()
         {
             var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));

@@ -16,12 +16,16 @@ namespace Draridex.Tests.Mapping
         private Guid id;
         private List<string> mirrors;
         private Account account;
+        private List<List<string>> groups;
+        private double ratio;
 
         public string Host { get { return host; } }
         public int Port { get { return port; } }
         public Guid Id { get { return id; } }
         public List<string> Mirrors { get { return mirrors; } }
         public Account Account { get { return account; } }
+        public List<List<string>> Groups { get { return groups; } }
+        public double Ratio { get { return ratio; } }
 
         public string Code { get { return "MAPPED"; } }
         public IConfigurationSection[] GetSubsections() { return new IConfigurationSection[0]; }

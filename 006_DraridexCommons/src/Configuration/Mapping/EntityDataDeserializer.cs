@@ -95,6 +95,12 @@ namespace Draridex.Commons.Configuration.Mapping
 		/// <param name="value">The instance to serialize.</param>
 		public override void Write(XElement element, PropertyMap map, int start, object value)
 		{
+			// A null entity writes nothing, so its element stays missing and reads back as null.
+			if (value == null)
+			{
+				return;
+			}
+
 			foreach (PathElement pe in map.GetPath().Skip(start))
 			{
 				if (pe.IsElement())

@@ -32,8 +32,8 @@ namespace Draridex.Commons.Configuration.Mapping
 			// An empty list is returned, never null, when the path leads nowhere.
 			IList result = this.GetResultInstance();
 			DataSerializer serializer = this.GetInnerSerializer();
-			// Path steps are indexed from this start, so inner reads get i + 2 relative to the
-			// same Skip(start) offset.
+			// Path steps are indexed from this start, so inner reads continue at start + i + 2 of
+			// the whole path.
 			PathElement[] path = map.GetPath().Skip(start).ToArray();
 
 			for (int i = 0; i < path.Length; ++i)
@@ -61,7 +61,7 @@ namespace Draridex.Commons.Configuration.Mapping
 					{
 						// Skips the vector and item-name steps, so the item serializer continues
 						// with the remaining path inside each item.
-						result.Add(serializer.Read(item, map, i + 2));
+						result.Add(serializer.Read(item, map, start + i + 2));
 					}
 
 					return result;
@@ -109,7 +109,7 @@ namespace Draridex.Commons.Configuration.Mapping
 					{
 						// Each item gets its own element named by the step after '*'.
 						XElement result = new XElement(path[i + 1].Value);
-						serializer.Write(result, map, i + 2, item);
+						serializer.Write(result, map, start + i + 2, item);
 						element.Add(result);
 					}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 
@@ -107,8 +108,8 @@ namespace Draridex.Commons.Configuration.Mapping
 			}
 
 
-			// Writing the text replaces any child content of the final element.
-			element.Value = this.ConvertFrom(value);
+			// Writing the text replaces any child content of the final element; null writes no text.
+			element.Value = this.ConvertFrom(value) ?? String.Empty;
 		}
 
 		/// <summary>
@@ -138,7 +139,8 @@ namespace Draridex.Commons.Configuration.Mapping
 				return new Guid(value);
 			}
 
-			return Convert.ChangeType(value, target);
+			// Invariant, as SetAttributeValue writes attributes and ConvertFrom writes text.
+			return Convert.ChangeType(value, target, CultureInfo.InvariantCulture);
 		}
 
 		/// <summary>
@@ -149,7 +151,7 @@ namespace Draridex.Commons.Configuration.Mapping
 		private string ConvertFrom(object value)
 		{
 			// A null value converts to a null string here; a Guid is written as its text, as ConvertTo reads it.
-			return value is Guid ? value.ToString() : (string)Convert.ChangeType(value, typeof(string));
+			return value is Guid ? value.ToString() : (string)Convert.ChangeType(value, typeof(string), CultureInfo.InvariantCulture);
 		}
 	}
 }

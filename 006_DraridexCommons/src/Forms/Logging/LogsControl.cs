@@ -68,7 +68,24 @@ namespace Draridex.Commons.Forms.Logging
         // -------------------------------------------------- METHODS -------------------------------------------------- //
         protected override void OnLoad(EventArgs e)
         {
-            // Each builder gets the sources and tags arrays held when the control loads.
+            // The menu is bound once the control has both loaded and a service; SetService binds
+            // it when it comes later.
+            if (this.service != null)
+            {
+                this.BindMenu();
+            }
+
+            // Rows can already be present if SetService ran before load, so jump to the last one.
+            if(this.EnableAutoScroll && this.lvLogs.Items.Count > 0)
+            {
+                this.lvLogs.Items.OfType<ListViewItem>().Last().EnsureVisible();
+            }
+            base.OnLoad(e);
+        }
+
+        private void BindMenu()
+        {
+            // Each builder gets the service, sources and tags held when the menu is bound.
             this.ctxMain.Bind(this.ctxMainCopy, (new CopyCommandBuilder(this.FindForm(), this.lvLogs,
                 this.service, this.sources, this.tags)));
 
@@ -80,14 +97,6 @@ namespace Draridex.Commons.Forms.Logging
 
             this.ctxMain.Bind(this.ctxMainSaveAllAs, new SaveAsCommand(this.FindForm(), this.lvLogs,
                 this.service, this.sources, this.tags));
-
-
-            // Rows can already be present if SetService ran before load, so jump to the last one.
-            if(this.EnableAutoScroll && this.lvLogs.Items.Count > 0)
-            {
-                this.lvLogs.Items.OfType<ListViewItem>().Last().EnsureVisible();
-            }
-            base.OnLoad(e);
         }
         /// <summary>
         /// Synchronized locks on the instance, so these methods and OnLogReceived do not run
@@ -96,11 +105,20 @@ namespace Draridex.Commons.Forms.Logging
         [MethodImpl(MethodImplOptions.Synchronized)]
         public void SetService(ILoggingManager service, LogSource[] sources, string[] tags)
         {
+            if (this.service != null)
+            {
+                this.service.NewEntry -= new EventHandler<LogEntryEventArgs>(this.OnLogReceived);
+            }
             this.service = service;
             this.sources = sources;
             this.tags = tags;
             // This subscription is removed in OnHandleDestroyed.
             this.service.NewEntry += new EventHandler<LogEntryEventArgs>(this.OnLogReceived);
+            // A control that loaded without a service gets its menu now.
+            if (this.Created && this.ctxMain.Tag == null)
+            {
+                this.BindMenu();
+            }
             // Clear before Fill so the list holds only entries from the current service and
             // filter.
             this.lvLogs.Items.Clear();
