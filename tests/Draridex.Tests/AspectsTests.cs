@@ -81,8 +81,9 @@ namespace Draridex.Tests
             });
         }
 
-        private sealed class Worker : IAsynchronous
+        private sealed class Worker : IAsynchronous, IExceptionHandler
         {
+            public Exception Caught;
             public string Started;
             public bool Completed;
             public bool RanOnPool;
@@ -103,6 +104,11 @@ namespace Draridex.Tests
                 return value * 2;
             }
 
+            [Asynchronous(AsynchronousMode.Real)]
+            public void Fail() { throw new InvalidOperationException("failed"); }
+
+            void IExceptionHandler.Handle(Exception ex) { Caught = ex; }
+
             public void OnStart(string message) { Started = message; Completed = false; }
             public void OnTick(Thread thread) { }
             public void OnComplete() { Completed = true; Done.Set(); }
@@ -119,6 +125,11 @@ namespace Draridex.Tests
             Assert.False(worker.Completed);
             Assert.True(worker.Done.WaitOne(5000));
             Assert.True(worker.RanOnPool);
+
+            worker.Done.Reset();
+            worker.Fail();
+            Assert.True(worker.Done.WaitOne(5000));
+            Assert.IsType<InvalidOperationException>(worker.Caught.InnerException);
         }
 
         [Fact]
@@ -172,7 +183,10 @@ namespace Draridex.Tests
             Assert.Equal(1, changed);
         }
 
-        private sealed class IconForm : Form { }
+        private sealed class IconForm : Form
+        {
+            public static readonly string Caption = "Icon";
+        }
 
         private sealed class IconAware : IIconAware
         {
@@ -184,7 +198,7 @@ namespace Draridex.Tests
         [Fact]
         public void IconInjectorGivesFormsAndIconAwareObjectsTheProvidedIcon()
         {
-            using (var form = new IconForm())
+            using (var form = new IconForm { Text = IconForm.Caption })
             {
                 Assert.Same(TestIconProvider.Icon, form.Icon);
                 Assert.True(form.ShowIcon);

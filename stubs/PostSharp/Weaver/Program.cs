@@ -83,7 +83,7 @@ namespace PostSharp.Weaver
                     foreach (var aspect in AspectRuntime.Provide(compound, element))
                     {
                         var method = aspect.Key;
-                        if (method.Module.Assembly == assembly && !method.IsAbstract && !(method is ConstructorInfo && method.IsStatic)
+                        if (method.Module.Assembly == assembly && !method.IsAbstract
                             && !method.IsGenericMethodDefinition && method.GetMethodBody() != null)
                             found.Add(method.MetadataToken);
                     }

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using Draridex.Commons.Aspects.WinForms.ExceptionHandling;
 using PostSharp.Laos;
 
 namespace Draridex.Commons.Aspects.WinForms.Asynchronousity
@@ -46,13 +47,19 @@ namespace Draridex.Commons.Aspects.WinForms.Asynchronousity
             switch (behaviour.Mode)
             {
                 // Real mode returns to the caller at once, so the return value stays default and
-                // any exception is only passed to the exception callback.
+                // any exception goes to the instance's IExceptionHandler, or is left unhandled on
+                // the worker when it has none.
                 case AsynchronousMode.Real:
                     try
                     {
                         working = true;
                         target.OnStart(behaviour.Message);
-                        ThreadPool.QueueUserWorkItem(GetRealCallback(invoker, target, x => exception = x));
+                        ThreadPool.QueueUserWorkItem(GetRealCallback(invoker, target, x =>
+                        {
+                            var handler = eventArgs.Instance as IExceptionHandler;
+                            if (handler == null) { throw x; }
+                            handler.Handle(x);
+                        }));
                     }
                     catch
                     {

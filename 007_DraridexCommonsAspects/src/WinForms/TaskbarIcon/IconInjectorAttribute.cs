@@ -25,6 +25,9 @@ namespace Draridex.Commons.Aspects.WinForms.TaskbarIcon
             var constructor = (ConstructorInfo)element;
             var type = constructor.ReflectedType;
             // *** All pather-oids teenie-weenie conditions go here ***
+            // A static constructor has no instance to give an icon to.
+            if (constructor.IsStatic)
+            { return; }
             if (typeof(Form).IsAssignableFrom(type))
             { collection.AddAspect(constructor, new IconFormAspect(provider)); }
             if (typeof(IIconAware).IsAssignableFrom(type))
