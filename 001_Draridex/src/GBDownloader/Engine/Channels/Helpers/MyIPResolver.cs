@@ -20,8 +20,8 @@ namespace Draridex.GBDownloader.Engine.Channels.Helpers
             try
             {
                 string url = "http://www.geekpedia.com/ip.php";
-                var client = new WebClient();
-                lastResult = Encoding.UTF8.GetString(client.DownloadData(url));
+                using (var client = new WebClient())
+                    lastResult = Encoding.UTF8.GetString(client.DownloadData(url));
                 // The timestamp moves only on success, so a failing lookup is retried on every
                 // call.
                 lastChecked = DateTime.Now;
