@@ -49,7 +49,7 @@ namespace Draridex.GBDownloader.Engine.Configuring
         [MethodImpl(MethodImplOptions.Synchronized)]
         public bool IsEnabled(Guid channel)
         {
-            return !disabled.Contains(channel) ? true : false;
+            return !disabled.Contains(channel);
         }
         
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -121,9 +121,9 @@ namespace Draridex.GBDownloader.Engine.Configuring
         {
             var items = data.Elements("Channel").
                 Select(element => new { element = element, id = element.Attribute("id").Value }).
-                Select(x => new { q = x, enabled = x.element.Attribute("enabled").Value }).
-                Select(x => new { t = x, weight = x.q.element.Attribute("weight").Value } ).
-                Select(x => new { channel = new Guid(x.t.q.id), enabled = bool.Parse(x.t.enabled), weight = int.Parse(x.weight) }).
+                Select(x => new { withId = x, enabled = x.element.Attribute("enabled").Value }).
+                Select(x => new { withEnabled = x, weight = x.withId.element.Attribute("weight").Value } ).
+                Select(x => new { channel = new Guid(x.withEnabled.withId.id), enabled = bool.Parse(x.withEnabled.enabled), weight = int.Parse(x.weight) }).
                 ToArray();
 
             foreach (var item in items)

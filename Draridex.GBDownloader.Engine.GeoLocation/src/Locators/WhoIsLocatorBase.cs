@@ -92,7 +92,6 @@ namespace Draridex.GBDownloader.Engine.GeoLocation.Locators
                 {
                     return new
                     {
-                        original = line,
                         trimmed = line.Trim()
                     };
                 })
@@ -123,7 +122,6 @@ namespace Draridex.GBDownloader.Engine.GeoLocation.Locators
                 {
                     return new
                     {
-                        orignal = line,
                         parts = line.Split(new char[] { ':' }, 2)
                     };
                 })

@@ -45,14 +45,14 @@ namespace Draridex.Commons.Forms.Logging.Commands
                 // All entries are loaded first; the source and tag filter is applied afterwards.
                 var entries = service.GetAllEntries(new LogSource[0]).Filter(sources, tags);
                 
-                var iter1 = entries.Select(entry => new { entry = entry, tags = entry.Source.Tags.Select(tag => new XElement("Tag", tag)) });
+                var taggedEntries = entries.Select(entry => new { entry = entry, tags = entry.Source.Tags.Select(tag => new XElement("Tag", tag)) });
                 // Attachments whose files are missing are left out of the export.
-                var iter2 = iter1.Select(e => new { e.entry, e.tags, attachments = e.entry.GetAttachments().Where(attachment => File.Exists(attachment.Location)).Select(attachment => new XElement("Attachment", new XAttribute("name", attachment.Name), GetData(attachment.Location))) });
+                var entriesWithAttachments = taggedEntries.Select(e => new { e.entry, e.tags, attachments = e.entry.GetAttachments().Where(attachment => File.Exists(attachment.Location)).Select(attachment => new XElement("Attachment", new XAttribute("name", attachment.Name), GetData(attachment.Location))) });
                 // Element order per entry: tags, Date, Thread, Level, Source, Content, then
                 // attachments; content goes in CDATA so markup in messages is kept as text.
-                var iter3 = iter2.Select(e => new XElement("Entry", e.tags.ToArray(), new XElement("Date", e.entry.Date), new XElement("Thread", e.entry.Thread), new XElement("Level", e.entry.Level.Name), new XElement("Source", new XAttribute("code", e.entry.Source.Code), new XAttribute("name", e.entry.Source.Name)), new XElement("Content", new XCData(e.entry.Content)), e.attachments.ToArray()));
+                var entryElements = entriesWithAttachments.Select(e => new XElement("Entry", e.tags.ToArray(), new XElement("Date", e.entry.Date), new XElement("Thread", e.entry.Thread), new XElement("Level", e.entry.Level.Name), new XElement("Source", new XAttribute("code", e.entry.Source.Code), new XAttribute("name", e.entry.Source.Name)), new XElement("Content", new XCData(e.entry.Content)), e.attachments.ToArray()));
                 
-                var document = new XDocument(new object[] { new XElement("Logs", iter3.ToArray()) });
+                var document = new XDocument(new XElement("Logs", entryElements.ToArray()));
 
                 // Attachments are read during document construction, so the whole export is held
                 // in memory before saving.
